@@ -223,7 +223,7 @@ namespace NordeRio
         /// variable.
         /// </summary>
         [DispId(56), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-        public virtual extern void ValidateVarName(ti_data_types DataType, TIDEVICETYPE DeviceType, [In, Out, MarshalAs(UnmanagedType.BStr)] ref string psVarName);
+        public virtual extern void ValidateVarName(ti_data_types DataType, TIDEVICETYPE DeviceType, [MarshalAs(UnmanagedType.BStr)] ref string psVarName);
 
         [DispId(57), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern TIDEVICETYPE GetDeviceTypeFromString([MarshalAs(UnmanagedType.BStr)] string sDeviceType);
@@ -262,6 +262,43 @@ namespace NordeRio
             [In, MarshalAs(UnmanagedType.Struct)] ref object pFieldNames,
             [In, MarshalAs(UnmanagedType.Struct)] ref object pFieldValues,
             [In, Out] ref int plElements);
+    }
+
+    // NordeRio Interfaces
+
+    /// <summary>
+    /// The variable component's main interface. The class calls LoadFromFile and ValidateVarName
+    /// reach the component through these slots, with the same DispIds and marshaling as the class.
+    /// </summary>
+    [ComImport, Guid("5BE24340-A029-4D78-84BA-57269A8B4D99"), TypeLibType(4160)]
+    public interface IVarEx
+    {
+        [DispId(11), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        void LoadFromFile([In, MarshalAs(UnmanagedType.BStr)] string sFileName = "", [In] int bLockFile = 1);
+
+        [DispId(56), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        void ValidateVarName(ti_data_types DataType, TIDEVICETYPE DeviceType, [MarshalAs(UnmanagedType.BStr)] ref string psVarName);
+    }
+
+    /// <summary>
+    /// Coclass interface: "new TIVarEx()" creates a TIVarExClass, and it shares IVarEx's Guid.
+    /// </summary>
+    [ComImport, Guid("5BE24340-A029-4D78-84BA-57269A8B4D99"), CoClass(typeof(TIVarExClass))]
+    public interface TIVarEx : IVarEx, _IVarExEvents_Event
+    {
+    }
+
+    [ComImport, Guid("B1AEAD0C-1A1A-453E-A55D-9D5F2333EB15"), TypeLibType(4160)]
+    public interface IVarEx2
+    {
+    }
+
+    /// <summary>
+    /// Returned by get_IVarData; no member of it is called.
+    /// </summary>
+    [ComImport, Guid("5E4E8C26-0D47-440E-98FB-5B1C195FB104"), TypeLibType(4160)]
+    public interface IVarData
+    {
     }
 
     // NordeRio Enums
@@ -358,5 +395,37 @@ namespace NordeRio
         /// no gaps.
         /// </summary>
         TI_LastStream = 6,
+    }
+
+    /// <summary>
+    /// Calculator models. The A_TIDEVICETYPE_ names are the same values as DEVICE_TYPE_UNKNOWN
+    /// and DEVICE_TYPE_89.
+    /// </summary>
+    public enum TIDEVICETYPE
+    {
+        DEVICE_TYPE_UNKNOWN = 0,
+        A_TIDEVICETYPE_UNKNOWN = 0,
+        DEVICE_TYPE_PC = 1,
+        DEVICE_TYPE_83PLUS = 2,
+        DEVICE_TYPE_83PLUS_USB = 3,
+        DEVICE_TYPE_89 = 4,
+        A_TIDEVICETYPE_TI89 = 4,
+        DEVICE_TYPE_89_USB = 5,
+        DEVICE_TYPE_92PLUS = 6,
+        DEVICE_TYPE_92AMS = 7,
+    }
+
+    public enum TIDEVICECLASS
+    {
+        DEVICE_CLASS_UNKNOWN = 0,
+    }
+
+    /// <summary>
+    /// Where a variable is kept on the calculator: RAM or the archive (flash) memory.
+    /// </summary>
+    public enum TIMEMORYTYPE
+    {
+        MEMORY_TYPE_RAM = 0,
+        MEMORY_TYPE_ARCHIVE = 1,
     }
 }

@@ -103,6 +103,28 @@ namespace NordeRio
 		}
 	}
 
+	/// <summary>
+	/// The component's event source interface, the one Init asks the connection point for; it has
+	/// no members.
+	/// </summary>
+	[ComImport]
+	[Guid("EF547610-DE17-4A9B-B294-00677BE18173")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeLibType(4096)]
+	public interface _IVarExEvents
+	{
+	}
+
+	/// <summary>
+	/// The .NET event side of _IVarExEvents, served by _IVarExEvents_EventProvider; it has no
+	/// members.
+	/// </summary>
+	[ComVisible(false)]
+	[ComEventInterface(typeof(_IVarExEvents), typeof(_IVarExEvents_EventProvider))]
+	public interface _IVarExEvents_Event
+	{
+	}
+
 	[ComImport]
 	[Guid("BC682801-72D8-11D1-A036-00062914C50F")]
 	[TypeLibType(4160)]

@@ -18,6 +18,8 @@ using TIDETECTLib;
 using System.Diagnostics;
 using System.Reflection;
 using System.Resources;
+using ILink = TIDETECTLib.ILink;
+using ISeqStream = TIDETECTLib.ISeqStream;
 
 
 
@@ -530,7 +532,7 @@ namespace LormeRio
 			string sCaption = thisForm.Text;
 
 			// remove any leading path
-			string[] aPath = sCaption.Split( new char[] {'\\'}, Math.Max(sCaption.Split(new char[] {'\\'}, sCaption.Length).GetLength(0), 1) );
+			string[] aPath = sCaption.Split( new char[] {Path.DirectorySeparatorChar}, Math.Max(sCaption.Split(new char[] {Path.DirectorySeparatorChar}, sCaption.Length).GetLength(0), 1) );
 			// Keeps the text after the last backslash; "C:\Notes\Ch1.rtf" becomes "Ch1.rtf". The
 			// limit passed to Split equals the part count, so no pieces are merged.
 			sCaption = aPath[aPath.GetLength(0) - 1];
@@ -547,7 +549,7 @@ namespace LormeRio
 			// it is skipped for document types with no known device.
 			TIDEVICETYPE oType = TIDeviceTypeFromDocType( DocType );
 			if( oType != TIDEVICETYPE.DEVICE_TYPE_UNKNOWN )
-				oTIVarEx.ValidateVarName( ti_data_types.TI_VAR, oType, ref sCaption );
+				oTIVarEx.ValidateVarName( ti_data_types.TI_AppVariable, oType, ref sCaption );
 
 			return sCaption;
 		}
@@ -886,7 +888,7 @@ namespace LormeRio
 			try
 			{
 				//insert the tilde $ into the second to last place
-				int pathLength = strFileName.LastIndexOf("\\") + 1;
+				int pathLength = strFileName.LastIndexOf(Path.DirectorySeparatorChar) + 1;
 				//original path = c:\MyFolder\myFile.ext - last index should be 3
 				//if last index is already in the second to last place - delete it
 				string tempFileName = strFileName.Insert(pathLength, "~$");

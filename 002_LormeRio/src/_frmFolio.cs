@@ -25,8 +25,9 @@ using TIPLAYERUTILITYLib;
 using CreatorUtils;
 using TI.Utils;
 using TIPREFERENCESLib;
-using TIDEVICETYPE = TINOTEFOLIOCONVERTERLib.TIDEVICETYPE;
+using TIDEVICETYPE = NordeRio.TIDEVICETYPE;
 using TIMEMORYTYPE = NordeRio.TIMEMORYTYPE;
+using ILink = TIDETECTLib.ILink;
 
 namespace LormeRio
 {
@@ -534,9 +535,9 @@ namespace LormeRio
 				newNote.Tag = "";
 				this._tbfolioCtrl.TabPages.Add(newNote);
 				int currentidx = this._tbfolioCtrl.SelectedIndex;
-				// Stores the current editor RTF into the tab being left, ahead of the handler
+				// Stores the current editor text into the tab being left, ahead of the handler
 				// doing the same.
-				this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescription.Rtf;
+				this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescription.Text;
 				this.idxLastIndex = this._tbfolioCtrl.SelectedIndex;
 				// This assignment fires _tbfolioCtrl_SelectedIndexChanged_1, which swaps the
 				// editor to the new, empty tab before the next line runs.
@@ -656,7 +657,7 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Copies the current note's RTF into the hidden box, lets AddNote create and select a new
+		/// Copies the current note's text into the hidden box, lets AddNote create and select a new
 		/// tab, then puts the copy into both the new tab's Tag and the editor. The hidden box must
 		/// hold the copy because AddNote's tab change reloads the editor with the new tab's empty
 		/// text.
@@ -664,11 +665,11 @@ namespace LormeRio
 		public void DuplicateNote()
 		{
             this._txtNoteDescriptionBackGround.Text = "";
-			this._txtNoteDescriptionBackGround.Rtf = this._txtNoteDescription.Rtf;
-			this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescription.Rtf;
+			this._txtNoteDescriptionBackGround.Text = this._txtNoteDescription.Text;
+			this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescription.Text;
 			this.AddNote();			
-			this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescriptionBackGround.Rtf;
-			this._txtNoteDescription.Rtf = this._txtNoteDescriptionBackGround.Rtf;		
+			this._tbfolioCtrl.SelectedTab.Tag = this._txtNoteDescriptionBackGround.Text;
+			this._txtNoteDescription.Text = this._txtNoteDescriptionBackGround.Text;		
 			this._txtNoteDescriptionBackGround.Text = "";
 		}
 
@@ -800,7 +801,7 @@ namespace LormeRio
 		{
 			intFindConfirmationDialogCount = 0;
 			if(strText != null)
-				FindTextFunc(strText,boolCaseFlag,boolWordFlag);
+				FindTextFunc(strText,boolWordFlag,boolCaseFlag);
 		}
 
 		/// <summary>
@@ -1529,6 +1530,7 @@ namespace LormeRio
 		/// </summary>
 		public void MergeNotes()
 		{
+			SetCurrentText();
 			_frmMergeReorderNotes thisFrm = new _frmMergeReorderNotes(_tbfolioCtrl);
 			((NoteFolioTabPage)_tbfolioCtrl.SelectedTab).tabUndoData.boolTextUndo = false;
 			DialogResult dialogFinalresult = thisFrm.ShowDialog(this);
@@ -1771,7 +1773,7 @@ namespace LormeRio
 			{
 				if(DocDataType.TIUNKNOWN == DDTtype)
 					DDTtype = NoteFolioUtils.GetDocDataType(TIDEVICEDET);	
-				IVxLocal.ValidateVarName(ti_data_types.A_TIDT_APPVAR, TIDEVICEDET, ref strTempVarName);
+				IVxLocal.ValidateVarName(ti_data_types.TI_AppVariable, TIDEVICEDET, ref strTempVarName);
 
 				// ValidateVarName rewrites strTempVarName in place, so a difference from the raw
 				// name means it was changed to suit the device.
@@ -2021,6 +2023,7 @@ namespace LormeRio
 		/// </summary>
 		public void ReorderNotes()
 		{
+			SetCurrentText();
 			_frmReorderNotes thisFrm = new _frmReorderNotes(_tbfolioCtrl);
 			DialogResult dialogFinalresult = thisFrm.ShowDialog(this);
 			this._tbfolioCtrl = (NoteFolioTabCtrl)thisFrm.folioCtrlResult;
@@ -2393,7 +2396,7 @@ namespace LormeRio
 								CONVERTDATATYPE uniType = CONVERTDATATYPE.CONVERTDATATYPE_UNDEFINED;
 
 								//Split the filename to get the folder and filename
-								string strSPath = strFileName.Substring(0,strFileName.LastIndexOf(@"\")+1);
+								string strSPath = strFileName.Substring(0,strFileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
 								// The file name without folder and last extension becomes the
 								// variable name, e.g. notes.89y gives notes.
 								string strSName = System.IO.Path.GetFileName(strFileName);
@@ -2439,7 +2442,7 @@ namespace LormeRio
 								// number appended on each pass, and the next pass trims it back.
 								// Example: base Chemistry gives Chemist0.8xv, Chemist1.8xv and,
 								// for the eleventh note, Chemis10.8xv.
-								string s3 = strFileName.Substring(0,strFileName.LastIndexOf(@"\")+1);
+								string s3 = strFileName.Substring(0,strFileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
 								string strSName = System.IO.Path.GetFileName(strFileName);
 								strSName = strSName.Substring(0,strSName.LastIndexOf("."));
 								for(int i = 0; i < NoteCount(); i++)
@@ -2930,7 +2933,7 @@ namespace LormeRio
 
 		/// <summary>
 		/// Moves the selected text into a new note: the selection is cut from the current note,
-		/// AddNote switches to a new tab, and the editor is set to the selection's RTF. The tab
+		/// AddNote switches to a new tab, and the editor is set to the selection's text. The tab
 		/// change inside AddNote stores the shortened note in its own tab. Nothing happens when no
 		/// text is selected.
 		/// </summary>
@@ -2951,7 +2954,7 @@ namespace LormeRio
 			//Add a new possibly add note.
 			this.AddNote();
 			//Paste the selected text into the new note.
-			_txtNoteDescription.Rtf = strOldrtf;
+			_txtNoteDescription.Rtf = this.ConvertUnicodeToRTF(strOldtxt);
 			//Set the selectionchanged flag
 			((_frmMainWindow)this.MdiParent).boolSelectionChanged = true;
 		}
@@ -3545,9 +3548,9 @@ namespace LormeRio
 					// and sets idxLastIndex to currentSelected, still 0.
 					if(this.idxLastIndex == this._tbfolioCtrl.TabCount)
 						return;
-					// The editor's RTF goes back into the tab being left before the new tab's Tag
+					// The editor's text goes back into the tab being left before the new tab's Tag
 					// replaces it.
-					this._tbfolioCtrl.TabPages[idxLastIndex].Tag = this._txtNoteDescription.Rtf;
+					this._tbfolioCtrl.TabPages[idxLastIndex].Tag = this._txtNoteDescription.Text;
 					currentSelected = this._tbfolioCtrl.SelectedIndex;
 					strLoadRtf = this._tbfolioCtrl.SelectedTab.Tag.ToString();
 				}
@@ -3990,7 +3993,7 @@ namespace LormeRio
 			NordeRio.TIDEVICETYPE TIDEVICEDET = NoteFolioUtils.GetTIDeviceType(null,strBeforeVarName);
 			if(TIDEVICEDET != NordeRio.TIDEVICETYPE.A_TIDEVICETYPE_UNKNOWN)
 			{
-				IVxLocal.ValidateVarName(ti_data_types.A_TIDT_APPVAR, TIDEVICEDET, ref strTempVarName);
+				IVxLocal.ValidateVarName(ti_data_types.TI_AppVariable, TIDEVICEDET, ref strTempVarName);
 				if(strRawfileName != strTempVarName)
 				{
 					if(MessageBox.Show(this,
