@@ -2364,6 +2364,7 @@ namespace LormeRio
 									_txtNoteDescriptionBackGround.SelectedRtf = NoteFolioUtils.ConvertUnicodeToRTF(this._tbfolioCtrl.TabPages[i].Tag.ToString());
 								else
 									_txtNoteDescriptionBackGround.SelectedText = " ";
+								_txtNoteDescriptionBackGround.SelectionStart = _txtNoteDescriptionBackGround.TextLength;
 
 								if(i +1 < intNumNote) //last one should not have break.
 									_txtNoteDescriptionBackGround.SelectedText = "\n"+delimiter+"\n";
