@@ -1186,7 +1186,7 @@ namespace LormeRio
 		/// <summary>
 		/// Has the converter write the appvar as Unicode text to a temp file, splits that text on
 		/// the note-break marker, rejoins the notes with a dashed line and appends the result to
-		/// the editor. Example: converted text A, marker, B yields notes A and B, and the editor
+		/// the editor. Example: converted text A, marker line, B yields notes A and B, and the editor
 		/// gains A, a newline, six dashes, a newline, then B.
 		/// </summary>
 		private void Insert68KAppVarWithoutTabs(string file)
@@ -1234,14 +1234,15 @@ namespace LormeRio
 			}
 			string [] strAryTbData = new string[idxNoteCount];
 			idxFound = 0;
-			// Cuts the text between markers. After each cut the position skips the marker's
-			// length, and when Find returns -1 the last note runs to the end of the text.
+			// Cuts the text between markers, without the newlines that put each marker on a line of
+			// its own. After each cut the position skips the marker's length, and when Find returns
+			// -1 the last note runs to the end of the text.
 			for(int i = 0, tempPos = 0; i < idxNoteCount; i++)
 			{
 				idxFound = this._txtNoteDescriptionBackGround.Find(strNoteDebug, idxFound, -1, RichTextBoxFinds.NoHighlight | RichTextBoxFinds.MatchCase | RichTextBoxFinds.WholeWord);
 				if (idxFound < 0)
 					idxFound = this._txtNoteDescriptionBackGround.Text.Length;
-				strAryTbData[i] = this._txtNoteDescriptionBackGround.Text.Substring(tempPos,idxFound-tempPos);
+				strAryTbData[i] = this._txtNoteDescriptionBackGround.Text.Substring(tempPos,idxFound-tempPos).Trim('\n');
 				tempPos = idxFound;    //New Temp Position
 				tempPos += strNoteDebug.Length; //Add an offset for strNoteDebug.Length
 				idxFound = tempPos;
@@ -1321,7 +1322,7 @@ namespace LormeRio
 				idxFound = this._txtNoteDescriptionBackGround.Find(strNoteDebug, idxFound, -1, RichTextBoxFinds.NoHighlight | RichTextBoxFinds.MatchCase | RichTextBoxFinds.WholeWord);
 				if (idxFound < 0)
 					idxFound = this._txtNoteDescriptionBackGround.Text.Length;
-				strAryTbData[i] = this._txtNoteDescriptionBackGround.Text.Substring(tempPos,idxFound-tempPos);
+				strAryTbData[i] = this._txtNoteDescriptionBackGround.Text.Substring(tempPos,idxFound-tempPos).Trim('\n');
 				tempPos = idxFound;    //New Temp Position
 				tempPos += strNoteDebug.Length; //Add an offset for strNoteDebug.Length
 				idxFound = tempPos;
@@ -1715,15 +1716,14 @@ namespace LormeRio
 				idxFound = 0;
 				for(int i = 0, tempPos = 0; i < idxNoteCount; i++)
 				{
-					idxFound = strInputString.IndexOf(strNoteDebug1, idxFound);
+					idxFound = strInputString.IndexOf(strNoteDebug, idxFound);
 					if(idxFound < 0)
 						idxFound = strInputString.Length;
 					strAryTbData[i] = strInputString.Substring(tempPos, idxFound-tempPos);
 					tempPos = idxFound;    //New Temp Position
-					// The cut skips strNoteDebug.Length - 1 characters, the marker plus the one
-					// character after it. Example: A, newline, marker, newline, B gives notes A
-					// plus its newline, and B.
-					tempPos += (strNoteDebug.Length-1); //Add an offset for strNoteDebug.Length
+					// The cut skips the marker line with the newlines on both sides, as SaveFile
+					// joins notes. Example: A, newline, marker, newline, B gives notes A and B.
+					tempPos += strNoteDebug.Length; //Add an offset for strNoteDebug.Length
 					idxFound = tempPos;
 				}
 
