@@ -136,9 +136,10 @@ namespace TITRANSFERLib
 	{
 		/// <summary>
 		/// Copies the variable that pVar names from the calculator behind the link into a file,
-		/// which pVar then gives with GetFile.
+		/// which pVar then gives with GetFile. pVar is a plain ref: Mono drops a managed object
+		/// passed in through an [In, Out] interface parameter.
 		/// </summary>
-		void CalcToFile([In, MarshalAs(UnmanagedType.Interface)] ILink pLink, [In, Out, MarshalAs(UnmanagedType.Interface)] ref IVar pVar, int bOverwrite);
+		void CalcToFile([In, MarshalAs(UnmanagedType.Interface)] ILink pLink, ref IVar pVar, int bOverwrite);
 	}
 
 	[ComImport, Guid("77928C3D-383B-406B-8B55-C71868598087"), CoClass(typeof(TIDataTransferClass))]
@@ -150,7 +151,7 @@ namespace TITRANSFERLib
 	public class TIDataTransferClass : TIDataTransfer
 	{
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-		public virtual extern void CalcToFile([In, MarshalAs(UnmanagedType.Interface)] ILink pLink, [In, Out, MarshalAs(UnmanagedType.Interface)] ref IVar pVar, int bOverwrite);
+		public virtual extern void CalcToFile([In, MarshalAs(UnmanagedType.Interface)] ILink pLink, ref IVar pVar, int bOverwrite);
 	}
 
 	/// <summary>
@@ -189,9 +190,10 @@ namespace TIVARLib
 	}
 
 	/// <summary>
-	/// One variable on the calculator, named by Name; the transfer fills in its file.
+	/// One variable on the calculator, named by Name; the transfer fills in its file. COM visible,
+	/// since it is handed to the transfer through COM.
 	/// </summary>
-	[ClassInterface(ClassInterfaceType.None)]
+	[ComVisible(true), ClassInterface(ClassInterfaceType.None)]
 	public class TIVarClass : IVar, TITRANSFERLib.IVar
 	{
 		public string Name;

@@ -365,8 +365,8 @@ namespace LormeRio
 		public static ILink DetectCalc(System.Windows.Forms.Form thisForm, out string strCalcName)
 		{
 			// Blocks input to the main window during detection. If the caller is not the main
-			// window, its MdiParent must be the main window. The window is re-enabled after a link
-			// is found and in the catch.
+			// window, its MdiParent must be the main window. The window is re-enabled once the
+			// search ends, with or without a link, and in the catch.
 			try
 			{
 				ISpy2 mySpy = new Spy();
@@ -400,6 +400,10 @@ namespace LormeRio
 				if (theLink == null)
 				{
 					strCalcName = "";
+					if (thisForm.Name != "_frmMainWindow")
+						((_frmMainWindow)thisForm.MdiParent).Enabled = true;
+					else
+						thisForm.Enabled = true;
 					return theLink;
 				};
 

@@ -2985,6 +2985,7 @@ namespace LormeRio
 			string delimiter1 = "==========(Note Break)==========>>";
 			string delimiter2= "-------";
 			string delimiter = delimiter2;
+			SetCurrentText();
 			try
 			{ 
 				//Generate a temporary file in current user's temp directory
@@ -3465,7 +3466,8 @@ namespace LormeRio
 		/// <summary>
 		/// Reads the file named in _FDformData according to its type, or adds the first tab for a
 		/// new form and marks it new so Save goes to SaveAs. After an open, modified is cleared
-		/// because loading fired TextChanged, and the file is locked. Errors are shown instead of
+		/// because loading fired TextChanged, unless the file came from the device, and the file
+		/// is locked. Errors are shown instead of
 		/// thrown.
 		/// </summary>
 		private void _frmFolio_Load(object sender, System.EventArgs e)
@@ -3510,8 +3512,8 @@ namespace LormeRio
 					{
 						this.Open68KFile();
 					}
-					//Reset modifier data.
-					_FDformData.boolModifiedFlag = false;
+					//Reset modifier data; a file taken from the device stays a new, modified document.
+					_FDformData.boolModifiedFlag = _FDformData.boolNewDocumentFlag;
 					LockFile(_FDformData.strFolioName);
 				}
 				else
