@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 [ -f out/LormeRio.Launcher.exe ] || ./build.sh
+stubs/printer.sh
 export MONO_IOMAP=all
 if [ -z "${DISPLAY:-}" ]; then
 	Xvfb :98 -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &

@@ -8,8 +8,8 @@ using System.Runtime.InteropServices;
 
 namespace SentryASC
 {
-	[ComImport, Guid("F1F806E4-E655-4C3C-9970-04BFD44C3905"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), CoClass(typeof(SpellCheckerClass))]
-	public interface SpellChecker
+	[ComImport, Guid("F1F806E4-E655-4C3C-9970-04BFD44C3905"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface ISpellChecker
 	{
 		void SetKey(int lKey);
 		void SetMainLexPath([MarshalAs(UnmanagedType.BStr)] string sPath);
@@ -24,6 +24,11 @@ namespace SentryASC
 		/// was checked.
 		/// </summary>
 		short CheckCtrlDlg(int hwndParent, int hwndCtrl, int lOptions);
+	}
+
+	[ComImport, Guid("F1F806E4-E655-4C3C-9970-04BFD44C3905"), CoClass(typeof(SpellCheckerClass))]
+	public interface SpellChecker : ISpellChecker
+	{
 	}
 
 	[ComImport, Guid("EFC39E3F-E2C7-44F5-B49E-E2FC38950572"), ClassInterface(ClassInterfaceType.None)]
@@ -52,7 +57,7 @@ namespace SentryASC
 	/// <summary>
 	/// Server behind SpellCheckerClass.
 	/// </summary>
-	public class SpellCheckerServer : SpellChecker
+	public class SpellCheckerServer : ISpellChecker
 	{
 		public string strMainLexPath, strMainLexFiles = "", strUserLexPath, strUserLexFiles = "", strHelpFile;
 		public bool boolLicensed;
