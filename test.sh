@@ -14,4 +14,4 @@ if [ -z "${DISPLAY:-}" ]; then
 	sleep 2
 fi
 cd out
-mono "$runner" LormeRio.Tests.dll -parallel none -noappdomain
+timeout 1800 mono "$runner" LormeRio.Tests.dll -parallel none -noappdomain

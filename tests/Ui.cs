@@ -23,7 +23,12 @@ namespace LormeRio.Tests
 		public static _frmMainWindow MainWindow()
 		{
 			if (!boolRegistered)
+			{
+				// WinForms would install its synchronization context on the test thread, where
+				// xunit then posts continuations that no message loop runs.
+				WindowsFormsSynchronizationContext.AutoInstall = false;
 				ComServers.Register();
+			}
 			boolRegistered = true;
 			_frmMainWindow mainWindow = new _frmMainWindow();
 			using (Dialogs dialogs = new Dialogs(Dialogs.Click("_btnCancel")))
