@@ -70,6 +70,20 @@ namespace LormeRio.Tests
 		}
 
 		[Fact]
+		public void ADocumentOfAGroupRegistersTheSavedFileWithTheGroup()
+		{
+			string strGroup = Path.Combine(strFolder, "class.tig");
+			File.WriteAllText(strGroup, "");
+			_frmFolio folio = NewFolio(DocDataType.TI89APPVAR, "grouped");
+			folio.IsGroup = true;
+			folio.strGroupFilePath = Path.Combine(strGroup, "notes.89y");
+			string strFile = Path.Combine(strFolder, "notes.89y");
+			Assert.True(folio.SaveFile(strFile, DocDataType.TI89APPVAR));
+			Assert.Equal(new[] { strFile }, File.ReadAllLines(strGroup));
+			Assert.Equal(NoteFolioUtils.CompactPath(folio.strGroupFilePath, 30), folio.Text);
+		}
+
+		[Fact]
 		public void WordDocumentsAreWrittenAndReadThroughLibreOffice()
 		{
 			string strFile = Path.Combine(strFolder, "essay.doc");
