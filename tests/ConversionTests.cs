@@ -25,14 +25,7 @@ namespace LormeRio.Tests
 
 		_frmFolio NewFolio(DocDataType type, params string[] notes)
 		{
-			_frmFolio folio = mainWindow.NewDocument(type);
-			for (int i = 0; i < notes.Length; i++)
-			{
-				if (i > 0)
-					folio.AddNote();
-				Ui.Editor(folio).Text = notes[i];
-			}
-			return folio;
+			return Ui.NewFolio(mainWindow, type, notes);
 		}
 
 		static string[] Notes(_frmFolio folio)
@@ -114,16 +107,11 @@ namespace LormeRio.Tests
 		public void TheSaveDialogOffersTheCorrectedCalculatorName()
 		{
 			_frmFolio folio = NewFolio(DocDataType.TI89APPVAR, "notes");
-			SaveFileDialog sfd = Ui.Field<SaveFileDialog>(folio, "_sfd");
-			sfd.FilterIndex = 2;
-			sfd.FileName = Path.Combine(strFolder, "My Notes 2.89y");
-			System.ComponentModel.CancelEventArgs fileOk = new System.ComponentModel.CancelEventArgs();
 			Dialogs dialogs;
 			using (dialogs = new Dialogs(Dialogs.Press(DialogResult.OK)))
-				folio.GetType().GetMethod("_sfd_FileOk", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(folio, new object[] { sfd, fileOk });
-			Assert.False(fileOk.Cancel);
+				Assert.True(Ui.SaveDialogAccepts(folio, 2, Path.Combine(strFolder, "My Notes 2.89y")));
 			Assert.Contains("\"mynotes2\"", dialogs.Shown[0]);
-			Assert.Equal(Path.Combine(strFolder, "mynotes2.89y"), sfd.FileName);
+			Assert.Equal(Path.Combine(strFolder, "mynotes2.89y"), Ui.Field<SaveFileDialog>(folio, "_sfd").FileName);
 		}
 
 		[Fact]

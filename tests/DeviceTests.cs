@@ -40,14 +40,7 @@ namespace LormeRio.Tests
 
 		_frmFolio NewFolio(DocDataType type, params string[] notes)
 		{
-			_frmFolio folio = mainWindow.NewDocument(type);
-			for (int i = 0; i < notes.Length; i++)
-			{
-				if (i > 0)
-					folio.AddNote();
-				Ui.Editor(folio).Text = notes[i];
-			}
-			return folio;
+			return Ui.NewFolio(mainWindow, type, notes);
 		}
 
 		static Action<Form> Name(string strName)

@@ -21,11 +21,9 @@ namespace LormeRio.Tests
 			mainWindow.Dispose();
 		}
 
-		_frmFolio NewFolio(DocDataType type, string strText)
+		_frmFolio NewFolio(DocDataType type, params string[] notes)
 		{
-			_frmFolio folio = mainWindow.NewDocument(type);
-			Ui.Editor(folio).Text = strText;
-			return folio;
+			return Ui.NewFolio(mainWindow, type, notes);
 		}
 
 		[Fact]
@@ -150,14 +148,9 @@ namespace LormeRio.Tests
 		public void TheSaveDialogRefusesAnExtensionThatIsNotTheFiltersType()
 		{
 			_frmFolio folio = NewFolio(DocDataType.TITEXTFILE, "text");
-			SaveFileDialog sfd = Ui.Field<SaveFileDialog>(folio, "_sfd");
-			sfd.FilterIndex = 1;
-			sfd.FileName = Path.Combine(strFolder, "notes.txt");
-			System.ComponentModel.CancelEventArgs fileOk = new System.ComponentModel.CancelEventArgs();
 			Dialogs dialogs;
 			using (dialogs = new Dialogs())
-				folio.GetType().GetMethod("_sfd_FileOk", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(folio, new object[] { sfd, fileOk });
-			Assert.True(fileOk.Cancel);
+				Assert.False(Ui.SaveDialogAccepts(folio, 1, Path.Combine(strFolder, "notes.txt")));
 			Assert.Equal(new[] { "Invalid File Extension." }, dialogs.Shown);
 		}
 

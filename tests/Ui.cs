@@ -43,6 +43,35 @@ namespace LormeRio.Tests
 			return mainWindow;
 		}
 
+		/// <summary>
+		/// A new document of the type, its notes typed in one after another.
+		/// </summary>
+		public static _frmFolio NewFolio(_frmMainWindow mainWindow, DocDataType type, params string[] notes)
+		{
+			_frmFolio folio = mainWindow.NewDocument(type);
+			for (int i = 0; i < notes.Length; i++)
+			{
+				if (i > 0)
+					folio.AddNote();
+				Editor(folio).Text = notes[i];
+			}
+			return folio;
+		}
+
+		/// <summary>
+		/// Runs the save dialog's FileOk check on a file name and filter; true when it lets the
+		/// name through.
+		/// </summary>
+		public static bool SaveDialogAccepts(_frmFolio folio, int intFilter, string strFile)
+		{
+			SaveFileDialog sfd = Field<SaveFileDialog>(folio, "_sfd");
+			sfd.FilterIndex = intFilter;
+			sfd.FileName = strFile;
+			System.ComponentModel.CancelEventArgs fileOk = new System.ComponentModel.CancelEventArgs();
+			folio.GetType().GetMethod("_sfd_FileOk", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(folio, new object[] { sfd, fileOk });
+			return !fileOk.Cancel;
+		}
+
 		public static T Find<T>(Control parent, string strName) where T : Control
 		{
 			return (T)parent.Controls.Find(strName, true)[0];
