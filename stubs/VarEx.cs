@@ -12,15 +12,13 @@ namespace LormeRio.Stubs
 	[ClassInterface(ClassInterfaceType.None)]
 	public class VarExServer : IVarEx, IVarEx2
 	{
-		string strVarName;
-
 		/// <summary>
 		/// Loads the variable of a file; a file that isn't a variable file fails.
 		/// </summary>
 		public void LoadFromFile(string sFileName, int bLockFile)
 		{
 			int intFamily;
-			string strCreator;
+			string strCreator, strVarName;
 			AppVarFile.Read(sFileName, out intFamily, out strCreator, out strVarName);
 		}
 

@@ -3467,8 +3467,7 @@ namespace LormeRio
 		/// Reads the file named in _FDformData according to its type, or adds the first tab for a
 		/// new form and marks it new so Save goes to SaveAs. After an open, modified is cleared
 		/// because loading fired TextChanged, unless the file came from the device, and the file
-		/// is locked. Errors are shown instead of
-		/// thrown.
+		/// is locked. Errors are shown instead of thrown.
 		/// </summary>
 		private void _frmFolio_Load(object sender, System.EventArgs e)
 		{

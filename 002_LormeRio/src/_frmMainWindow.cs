@@ -845,12 +845,13 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Saves the active document, under its name or through Save As, and records it as recent.
+		/// Saves the active document, under its name or through Save As, and records it as recent;
+		/// a folio saved as one file per note keeps no name of its own.
 		/// </summary>
 		private void SaveActive(bool boolSaveAs)
 		{
 			_frmFolio folio = ActiveFolio;
-			if (boolSaveAs ? folio.SaveAs() : folio.Save())
+			if ((boolSaveAs ? folio.SaveAs() : folio.Save()) && folio._FDformData.strFolioName.Trim().Length > 0)
 				AddToMRU(folio._FDformData.strFolioName);
 			boolStateChanged = true;
 		}
