@@ -13,21 +13,8 @@ using Xunit;
 
 namespace LormeRio.Tests
 {
-	public class ConversionTests : IDisposable
+	public class ConversionTests : WindowTests
 	{
-		readonly _frmMainWindow mainWindow = Ui.MainWindow();
-		readonly string strFolder = Ui.NewFolder();
-
-		public void Dispose()
-		{
-			mainWindow.Dispose();
-		}
-
-		_frmFolio NewFolio(DocDataType type, params string[] notes)
-		{
-			return Ui.NewFolio(mainWindow, type, notes);
-		}
-
 		static string[] Notes(_frmFolio folio)
 		{
 			folio.SetCurrentText();

@@ -11,21 +11,8 @@ using Xunit;
 
 namespace LormeRio.Tests
 {
-	public class ProgramTests : IDisposable
+	public class ProgramTests : WindowTests
 	{
-		readonly _frmMainWindow mainWindow = Ui.MainWindow();
-		readonly string strFolder = Ui.NewFolder();
-
-		public void Dispose()
-		{
-			mainWindow.Dispose();
-		}
-
-		_frmFolio NewFolio(DocDataType type, params string[] notes)
-		{
-			return Ui.NewFolio(mainWindow, type, notes);
-		}
-
 		[Fact]
 		public void StartupDialogMakesTheChosenFolioOrOpensARecentFile()
 		{

@@ -11,15 +11,8 @@ using Xunit;
 
 namespace LormeRio.Tests
 {
-	public class SpellPrintTests : IDisposable
+	public class SpellPrintTests : WindowTests
 	{
-		readonly _frmMainWindow mainWindow = Ui.MainWindow();
-
-		public void Dispose()
-		{
-			mainWindow.Dispose();
-		}
-
 		[Fact]
 		public void SpellCheckIsRefusedWithoutALicenceAndClearsUndo()
 		{

@@ -121,6 +121,25 @@ namespace LormeRio.Tests
 	}
 
 	/// <summary>
+	/// A test class with a main window of its own and a new folder for its files.
+	/// </summary>
+	public abstract class WindowTests : IDisposable
+	{
+		protected readonly _frmMainWindow mainWindow = Ui.MainWindow();
+		protected readonly string strFolder = Ui.NewFolder();
+
+		public void Dispose()
+		{
+			mainWindow.Dispose();
+		}
+
+		protected _frmFolio NewFolio(DocDataType type, params string[] notes)
+		{
+			return Ui.NewFolio(mainWindow, type, notes);
+		}
+	}
+
+	/// <summary>
 	/// While it lives, each modal form that opens is recorded (a message box by its text, another
 	/// form by its Name) and handed to the next answer, or closed when none is left.
 	/// </summary>
