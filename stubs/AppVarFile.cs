@@ -64,13 +64,12 @@ namespace LormeRio.Stubs
 		}
 
 		/// <summary>
-		/// Rewrites a variable name by the device's rules: at most eight letters and digits
+		/// Rewrites a variable name by the family's rules: at most eight letters and digits
 		/// starting with a letter, upper case on the 83 family, lower case with "_" allowed on the
-		/// 68K families. A PC or unknown device keeps the name as it is.
+		/// 68K families. No family (-1, a PC or unknown device) keeps the name as it is.
 		/// </summary>
-		public static string ValidName(TIDEVICETYPE deviceType, string strName)
+		public static string ValidName(int intFamily, string strName)
 		{
-			int intFamily = FamilyFromDevice(deviceType);
 			if (intFamily < 0)
 				return strName;
 			string strCased = intFamily == 0 ? strName.ToUpperInvariant() : strName.ToLowerInvariant();

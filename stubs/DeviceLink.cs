@@ -161,8 +161,6 @@ namespace TITRANSFERLib
 	{
 		public void CalcToFile(ILink pLink, ref IVar pVar, int bOverwrite)
 		{
-			TIDETECTLib.ISeqStream stream = null;
-			pLink.GetStream(ref stream);
 			TIVARLib.TIVarClass var = (TIVARLib.TIVarClass)pVar;
 			string strSource = Calculator.Folder == null ? null : Calculator.FindVariable(var.Name);
 			if (strSource == null)

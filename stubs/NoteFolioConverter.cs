@@ -71,9 +71,7 @@ namespace TINOTEFOLIOCONVERTERLib
 			int intFamily = AppVarFile.FamilyFromExtension(strExtension);
 			if (intFamily < 0)
 				intFamily = AppVarFile.FamilyFromDevice(pDestDeviceType);
-			string strVarName = psDestVarName ?? Path.GetFileNameWithoutExtension(psDest);
-			if (intFamily >= 0)
-				strVarName = AppVarFile.ValidName(pDestDeviceType == TIDEVICETYPE.DEVICE_TYPE_UNKNOWN ? DeviceOfFamily(intFamily) : pDestDeviceType, strVarName);
+			string strVarName = AppVarFile.ValidName(intFamily, psDestVarName ?? Path.GetFileNameWithoutExtension(psDest));
 
 			if (((int)Action & 0x7F) == (int)CONVERTACTION.CONVERTACTION_SAVTODEV)
 			{
@@ -90,12 +88,6 @@ namespace TINOTEFOLIOCONVERTERLib
 				AppVarFile.Write(psDest, intFamily, AppVarFile.FolioCreator, strVarName, strText);
 			else
 				throw new COMException("Unknown destination format: " + psDest);
-		}
-
-		static TIDEVICETYPE DeviceOfFamily(int intFamily)
-		{
-			TIDEVICETYPE[] devices = { TIDEVICETYPE.DEVICE_TYPE_83PLUS, TIDEVICETYPE.DEVICE_TYPE_89, TIDEVICETYPE.DEVICE_TYPE_92PLUS, TIDEVICETYPE.DEVICE_TYPE_92AMS };
-			return devices[intFamily];
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace LormeRio.Stubs
 
 		public void ValidateVarName(ti_data_types DataType, TIDEVICETYPE DeviceType, ref string psVarName)
 		{
-			psVarName = AppVarFile.ValidName(DeviceType, psVarName);
+			psVarName = AppVarFile.ValidName(AppVarFile.FamilyFromDevice(DeviceType), psVarName);
 		}
 	}
 }
