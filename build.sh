@@ -3,7 +3,7 @@
 # come with the build), then builds every project into out/.
 set -euo pipefail
 cd "$(dirname "$0")"
-packages=(mono-devel libmono-system-windows-forms4.0-cil libgdiplus xvfb xauth gcc libreoffice-writer-nogui cups printer-driver-cups-pdf)
+packages=(mono-devel libmono-system-windows-forms4.0-cil libgdiplus xvfb xauth gcc libreoffice-writer-nogui cups printer-driver-cups-pdf poppler-utils)
 missing=()
 for package in "${packages[@]}"; do
 	dpkg-query -W -f='${Status}' "$package" 2>/dev/null | grep -q "ok installed" || missing+=("$package")

@@ -3,7 +3,7 @@
  * a folder named by the environment variable LORMERIO_CALCULATOR: its file "model" holds the model
  * name as the detection library reports it (TI-83P, TI-84P, TI-89, TI-89T, TI-92P, V200, ...), and
  * the variables sent to it lie in its subfolders RAM and Archive, one file each. With no folder
- * set, or a folder that doesn't exist, no calculator is connected.
+ * set, or a folder without its model file, no calculator is connected.
  */
 using System;
 using System.IO;
@@ -22,7 +22,7 @@ namespace LormeRio.Stubs
 			get
 			{
 				string strFolder = Environment.GetEnvironmentVariable(FolderSetting);
-				if (string.IsNullOrEmpty(strFolder) || !Directory.Exists(strFolder))
+				if (string.IsNullOrEmpty(strFolder) || !File.Exists(Path.Combine(strFolder, "model")))
 					return null;
 				return strFolder;
 			}

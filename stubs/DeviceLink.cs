@@ -13,6 +13,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using LormeRio.Stubs;
 
 namespace TIDETECTLib
@@ -80,12 +81,16 @@ namespace TIDETECTLib
 		}
 
 		/// <summary>
-		/// There is nothing to choose from but the one folder, so this finds what GetDefaultDevice
-		/// finds.
+		/// The interactive search, owned by the given window. There is nothing to choose from but
+		/// the one folder, so this finds what GetDefaultDevice finds, and tells the user when no
+		/// calculator answers.
 		/// </summary>
 		public int FindDevice(int hwndOwner, ref ILink ppLink)
 		{
-			return GetDefaultDevice(ref ppLink);
+			int intError = GetDefaultDevice(ref ppLink);
+			if (ppLink == null)
+				MessageBox.Show(Control.FromHandle((IntPtr)hwndOwner), "No calculator was found. Connect a calculator and try again.", "Find Device", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			return intError;
 		}
 
 		public void LastUsedSettings(ref string psProduct, ref string psFirmware, ref string psModel)

@@ -123,10 +123,17 @@ namespace LormeRio.Tests
 		{
 			string[] notes = { "first", "second", "third" };
 			_frmFolio folio = NewFolio(DocDataType.TI89APPVAR, notes);
-			using (new Dialogs(form => { Ui.Find<RadioButton>(form, "_rbMultiFile").Checked = true; Ui.Find<Button>(form, "_btnOk").PerformClick(); }))
-				Assert.True(folio.SaveFile(Path.Combine(strFolder, "Chemistry.8xv"), DocDataType.TI83PAPPVAR));
-			for (int i = 0; i < notes.Length; i++)
-				Assert.Equal(notes[i], Ui.Editor(mainWindow.OpenFile(Path.Combine(strFolder, "Chemist" + i + ".8xv"))).Text);
+			foreach (string strBase in new[] { "Chemistry", "Bio" })
+			{
+				using (new Dialogs(form => { Ui.Find<RadioButton>(form, "_rbMultiFile").Checked = true; Ui.Find<Button>(form, "_btnOk").PerformClick(); }))
+					Assert.True(folio.SaveFile(Path.Combine(strFolder, strBase + ".8xv"), DocDataType.TI83PAPPVAR));
+				string strName = strBase.Substring(0, Math.Min(strBase.Length, 7));
+				for (int i = 0; i < notes.Length; i++)
+				{
+					Assert.True(File.Exists(Path.Combine(strFolder, strName + i + ".8xv")));
+					Assert.Equal(notes[i], Ui.Editor(mainWindow.OpenFile(Path.Combine(strFolder, strName + i + ".8xv"))).Text);
+				}
+			}
 			Assert.Equal(DocDataType.TI89APPVAR, folio._FDformData.DDTFolioType);
 
 			string strJoined = Path.Combine(strFolder, "joined.8xv");

@@ -89,7 +89,7 @@ namespace LormeRio.Tests
 		}
 
 		[Fact]
-		public void ATextDocumentGoesAsOneVariableWithTheSavedName()
+		public void ATextDocumentGoesAsOneVariableWithTheSavedNameAndANewFolioIsUntitled()
 		{
 			Model("TI-83P");
 			string strFile = Ui.WriteFile(Ui.NewFolder(), "Physics notes.txt", "F = m a");
@@ -99,6 +99,7 @@ namespace LormeRio.Tests
 				folio.SendToDevice();
 			Assert.Equal("Physics notes", strOffered);
 			Assert.Equal("F = m a", Variable("RAM", "PHYSICSN.8xv"));
+			Assert.Equal("UNTITLED", NoteFolioUtils.GenerateDefaultName(NewFolio(DocDataType.TI83PAPPVAR), DocDataType.TI83PAPPVAR));
 		}
 
 		[Fact]
@@ -117,10 +118,10 @@ namespace LormeRio.Tests
 				folio.SendToDevice();
 			Assert.Equal(new[] { NoteFolioUtils.LoadString("ERR_TEXT_BIG") }, dialogs.Shown);
 
-			Environment.SetEnvironmentVariable(Calculator.FolderSetting, null);
+			Environment.SetEnvironmentVariable(Calculator.FolderSetting, Ui.NewFolder());
 			using (dialogs = new Dialogs())
 				folio.SendToDevice();
-			Assert.Empty(dialogs.Shown);
+			Assert.Equal(new[] { "No calculator was found. Connect a calculator and try again." }, dialogs.Shown);
 			Assert.True(mainWindow.Enabled);
 
 			Thread holder = new Thread(() => { NoteFolioUtils.LockDeviceMutex(); Thread.Sleep(6000); NoteFolioUtils.UnlockDeviceMutex(); });
@@ -143,7 +144,8 @@ namespace LormeRio.Tests
 			Assert.NotNull(NoteFolioUtils.DetectCalc(mainWindow, out strModel));
 			Assert.Equal("TI-89", strModel);
 			Environment.SetEnvironmentVariable(Calculator.FolderSetting, null);
-			Assert.Null(NoteFolioUtils.DetectCalc(mainWindow, out strModel));
+			using (new Dialogs())
+				Assert.Null(NoteFolioUtils.DetectCalc(mainWindow, out strModel));
 			Assert.Equal("", strModel);
 		}
 

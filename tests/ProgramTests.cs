@@ -142,7 +142,7 @@ namespace LormeRio.Tests
 		}
 
 		[Fact]
-		public void CloseAsksToSaveAndCancelStopsCloseAll()
+		public void CloseAsksToSaveAndCancelStopsCloseAllAndExit()
 		{
 			_frmFolio first = NewFolio(DocDataType.TITEXTFILE, "changed");
 			_frmFolio second = NewFolio(DocDataType.TITEXTFILE, "changed too");
@@ -153,9 +153,19 @@ namespace LormeRio.Tests
 			Assert.True(mainWindow.boolCancelAll);
 			Assert.Single(mainWindow.MdiChildren);
 
-			using (new Dialogs(Dialogs.Press(DialogResult.No)))
-				Assert.True(mainWindow.CloseAll());
-			Assert.Empty(mainWindow.MdiChildren);
+			NewFolio(DocDataType.TITEXTFILE, "third");
+			using (dialogs = new Dialogs(Dialogs.Press(DialogResult.Cancel)))
+				Ui.Menu(mainWindow, "_mnuExit");
+			Assert.Equal(new[] { "Save Changes to File2?" }, dialogs.Shown);
+			Assert.Equal(2, mainWindow.MdiChildren.Length);
+
+			string strFile = Path.Combine(strFolder, "kept.txt");
+			using (dialogs = new Dialogs(Dialogs.Press(DialogResult.Yes), form => Ui.SaveDialogFile(form, strFile), Dialogs.Press(DialogResult.No)))
+				Ui.Menu(mainWindow, "_mnuExit");
+			// Mono's save dialog is a form with no name.
+			Assert.Equal(new[] { "Save Changes to File2?", "", "Save Changes to File3?" }, dialogs.Shown);
+			Assert.Equal("changed too", File.ReadAllText(strFile, Encoding.Unicode));
+			Assert.True(mainWindow.IsDisposed);
 		}
 
 		[Fact]
@@ -177,11 +187,16 @@ namespace LormeRio.Tests
 			folio.UndoLastAction();
 			Assert.Equal("hello world", editor.Text);
 
-			Clipboard.SetText("big ");
-			editor.Select(6, 0);
+			Clipboard.SetText(" big");
+			editor.Select(11, 0);
 			folio.PasteText();
-			Assert.Equal("hello big world", editor.Text);
+			Assert.Equal("hello world big", editor.Text);
+			Assert.Equal(15, editor.SelectionStart);
 			folio.UndoLastAction();
+			Assert.Equal("hello world", editor.Text);
+
+			Clipboard.Clear();
+			folio.PasteText();
 			Assert.Equal("hello world", editor.Text);
 		}
 
@@ -203,6 +218,21 @@ namespace LormeRio.Tests
 			Assert.Equal("fox dog fox fox", editor.Text);
 			folio.UndoLastAction();
 			Assert.Equal("fox dog fox cat", editor.Text);
+
+			editor.Text = "Cat cat CAT cat concat";
+			folio.FindTextFunc("cat", true, true);
+			folio.ReplaceAllText("cat", "dog", true, true);
+			Assert.Equal("Cat dog CAT dog concat", editor.Text);
+
+			using (new Dialogs(form =>
+			{
+				Ui.Find<TextBox>(form, "_txtFindString").Text = "";
+				Ui.Find<Button>(form, "_btnReplaceAll").PerformClick();
+				Ui.Find<Button>(form, "_btnReplace").PerformClick();
+				form.Close();
+			}))
+				Ui.Menu(mainWindow, "_mnuReplace");
+			Assert.Equal("Cat dog CAT dog concat", editor.Text);
 		}
 
 		[Fact]
@@ -233,15 +263,31 @@ namespace LormeRio.Tests
 			mainWindow.boolDELETENote = 0;
 			folio.RemoveNote();
 			Assert.Equal(new[] { "1...", "2..." }, new[] { tabs.TabPages[0].Text, tabs.TabPages[1].Text });
-			Assert.Equal("one two", (string)tabs.TabPages[0].Tag);
+			Assert.Equal("two", editor.Text);
+			editor.Text = "three";
+			folio.MoveToNextNote();
+			Assert.Equal(new[] { "one two", "three" }, new[] { tabs.TabPages[0].Tag, tabs.TabPages[1].Tag });
 		}
 
 		[Fact]
-		public void MergeJoinsTheChosenNotes()
+		public void ReorderSwapsNotesAndMergeJoinsTheChosenNotes()
 		{
-			_frmFolio folio = NewFolio(DocDataType.TI92PAPPVAR, "alpha ");
-			folio.AddNote();
-			Ui.Editor(folio).Text = "beta";
+			_frmFolio folio = NewFolio(DocDataType.TI92PAPPVAR, "beta", "gamma", "alpha ");
+			TabControl tabs = Ui.Find<TabControl>(folio, "_tbfolioCtrl");
+			using (new Dialogs(form =>
+			{
+				ListBox notes = Ui.Find<ListBox>(form, "_lstBoxSelect");
+				notes.SelectedIndex = 0;
+				Ui.Find<Button>(form, "_btnMoveUp").PerformClick();
+				notes.SelectedIndex = 1;
+				Ui.Find<Button>(form, "_btnMoveDown").PerformClick();
+				Ui.Find<Button>(form, "_btnCancel").PerformClick();
+			}))
+				folio.ReorderNotes();
+			Assert.Equal(new[] { "alpha ", "beta", "gamma" }, new[] { tabs.TabPages[0].Tag, tabs.TabPages[1].Tag, tabs.TabPages[2].Tag });
+			Assert.Equal("gamma", Ui.Editor(folio).Text);
+
+			tabs.SelectedIndex = 0;
 			using (new Dialogs(form =>
 			{
 				ListBox notes = Ui.Find<ListBox>(form, "_lstBoxSelect");
@@ -250,7 +296,7 @@ namespace LormeRio.Tests
 				Ui.Find<Button>(form, "_btnGo").PerformClick();
 			}))
 				folio.MergeNotes();
-			Assert.Equal(1, folio.NoteCount());
+			Assert.Equal(2, folio.NoteCount());
 			Assert.Equal("alpha beta", Ui.Editor(folio).Text);
 		}
 

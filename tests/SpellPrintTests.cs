@@ -1,10 +1,13 @@
 /*
- * Spell check behind the engine's licence, printing through a print controller, and the helpers
- * that nothing in the program calls.
+ * Spell check behind the engine's licence, printing to the PDF queue, and the helpers that nothing
+ * in the program calls.
  */
 using System;
+using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -33,28 +36,56 @@ namespace LormeRio.Tests
 		}
 
 		[Fact]
-		public void PrintPagesTheNotesJoinedByTheNoteBreakLine()
+		public void PrintPrintsEveryLineOfTheNotesJoinedByTheNoteBreakLineAfterAPreview()
 		{
-			string strLong = string.Join(" ", new string[900]).Replace(" ", "word ");
+			string[] lines = new string[120];
+			for (int i = 0; i < lines.Length; i++)
+				lines[i] = "line " + (i + 1);
 			_frmFolio folio = mainWindow.NewDocument(DocDataType.TI89APPVAR);
-			Ui.Editor(folio).Text = strLong;
+			Ui.Editor(folio).Text = string.Join("\n", lines);
 			folio.AddNote();
 			Ui.Editor(folio).Text = "second";
-			PrintDocument document = Ui.Field<PrintDocument>(folio, "_printDocument");
-			string strPrinted = null;
-			document.BeginPrint += delegate { strPrinted = Ui.Field<string>(folio, "strPrintText"); };
-			PreviewPrintController preview = new PreviewPrintController();
-			document.PrintController = preview;
-			using (new Dialogs(Dialogs.Press(DialogResult.OK)))
-				folio.PrintDocument();
-			Assert.Equal(strLong + "\n==========(Note Break)==========>>\nsecond", strPrinted);
-			int intPages = preview.GetPreviewPageInfo().Length;
-			Assert.True(intPages >= 2);
+			using (new Dialogs(form => { Application.DoEvents(); form.Close(); }))
+				folio.PrintPreview();
 
-			document.DefaultPageSettings.Margins = new Margins(300, 300, 300, 300);
+			PrintDocument document = Ui.Field<PrintDocument>(folio, "_printDocument");
+			foreach (bool boolLandscape in new[] { false, true })
+			{
+				document.DefaultPageSettings.Landscape = boolLandscape;
+				string strFile = Print(folio);
+				string[] printed = Shell("pdftotext '" + strFile + "' -").Split(new[] { '\n', '\f' }, StringSplitOptions.RemoveEmptyEntries);
+				Assert.Equal(lines.Concat(new[] { "==========(Note Break)==========>>", "second" }), printed.Select(line => line.Trim()));
+				Assert.Contains(" xMin=\"72.", Shell("pdftotext -bbox '" + strFile + "' -"));
+			}
+		}
+
+		/// <summary>
+		/// Prints the folio and returns the PDF file that the PDF queue writes into the printing
+		/// user's ~/PDF.
+		/// </summary>
+		static string Print(_frmFolio folio)
+		{
+			string strFolder = Path.Combine(Shell("getent passwd $(id -u) | cut -d: -f6").Trim(), "PDF");
+			Directory.CreateDirectory(strFolder);
+			string[] before = Directory.GetFiles(strFolder);
 			using (new Dialogs(Dialogs.Press(DialogResult.OK)))
 				folio.PrintDocument();
-			Assert.True(preview.GetPreviewPageInfo().Length > intPages);
+			for (int i = 0; i < 600 && (Directory.GetFiles(strFolder).Length == before.Length || Shell("lpstat -o").Length > 0); i++)
+				Thread.Sleep(100);
+			return Directory.GetFiles(strFolder).Except(before).Single();
+		}
+
+		static string Shell(string strCommand)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("sh", "-c \"" + strCommand + "\"");
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			using (Process shell = Process.Start(start))
+			{
+				string strOutput = shell.StandardOutput.ReadToEnd();
+				shell.WaitForExit();
+				return strOutput;
+			}
 		}
 
 		[Fact]
@@ -85,6 +116,16 @@ namespace LormeRio.Tests
 				connect.SetValue("CurrentVersion", "4.0.1");
 			Assert.True(NoteFolioUtils.CheckValidConnect(4.0));
 			Assert.False(NoteFolioUtils.CheckValidConnect(4.1));
+			System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.False(NoteFolioUtils.CheckValidConnect(4.1));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 			Registry.LocalMachine.DeleteSubKeyTree(@"Software\CalteZa\TI Connect");
 
 			Assert.True(NoteFolioUtils.CheckValidOSVersionForDragAndDrop());

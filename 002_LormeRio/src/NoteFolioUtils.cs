@@ -321,8 +321,9 @@ namespace LormeRio
 				RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"Software\CalteZa\TI Connect\");
 				string sVersion = (string) rk.GetValue("CurrentVersion");	
 				// Only the first three characters are parsed, so "4.0.1" is compared as 4.0; a
-				// value shorter than three characters throws and yields false.
-				double dblTIConnectVersion = double.Parse(sVersion.Substring(0,3));
+				// value shorter than three characters throws and yields false. The registry holds
+				// the version with a dot whatever the culture.
+				double dblTIConnectVersion = double.Parse(sVersion.Substring(0,3), System.Globalization.CultureInfo.InvariantCulture);
 
 				if(dblTIConnectVersion >= dblVersionNumber)
 					return true;
@@ -536,8 +537,11 @@ namespace LormeRio
 			string sCaption = thisForm.Text;
 
 			// remove any leading path
-			string[] aPath = sCaption.Split( new char[] {Path.DirectorySeparatorChar}, Math.Max(sCaption.Split(new char[] {Path.DirectorySeparatorChar}, sCaption.Length).GetLength(0), 1) );
-			// Keeps the text after the last backslash; "C:\Notes\Ch1.rtf" becomes "Ch1.rtf". The
+			// A title that is no path, such as "Untitled1-TI-83 Plus Family/ TI-84 Plus Family",
+			// is split on backslashes only.
+			char chSeparator = Path.IsPathRooted(sCaption) ? Path.DirectorySeparatorChar : '\\';
+			string[] aPath = sCaption.Split( new char[] {chSeparator}, Math.Max(sCaption.Split(new char[] {chSeparator}, sCaption.Length).GetLength(0), 1) );
+			// Keeps the text after the last separator; "C:\Notes\Ch1.rtf" becomes "Ch1.rtf". The
 			// limit passed to Split equals the part count, so no pieces are merged.
 			sCaption = aPath[aPath.GetLength(0) - 1];
 

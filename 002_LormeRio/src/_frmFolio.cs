@@ -1068,6 +1068,7 @@ namespace LormeRio
 		{
 			if(this.IsFolio68K() && this.NoteCount() > 1)
 			{
+				SetCurrentText();
 				_frmSelectNotes goNoteFrm = new _frmSelectNotes(this._tbfolioCtrl);
 				goNoteFrm.ShowDialog(this);
 				if(goNoteFrm.boolGo == true)
@@ -1914,9 +1915,12 @@ namespace LormeRio
 			// similar to OpenFile.
 
 			IDataObject clipped = Clipboard.GetDataObject();
-			// Only text formats are used; clipboard content with no text is ignored.
+			// Only text formats are used; an empty clipboard, which gives no data object, and
+			// clipboard content with no text are ignored.
 			string strClipboardText = null;
-			if(clipped.GetDataPresent(DataFormats.UnicodeText)) 
+			if(clipped == null)
+				return;
+			else if(clipped.GetDataPresent(DataFormats.UnicodeText)) 
 			{
 				strClipboardText = (string)clipped.GetData(DataFormats.UnicodeText);
 			} 
@@ -1945,12 +1949,14 @@ namespace LormeRio
 			{
 				//Paste Specific
 				UndoManager thisNotesUndoData = ((NoteFolioTabPage)_tbfolioCtrl.SelectedTab).tabUndoData;
-				// Undo is recorded from the caret before and after pasting. Example: with the
-				// caret at 5, a five-character paste leaves it at 10, so 5 to 10 is selected to
-				// read the pasted text and the caret is put back at 10.
+				// Undo is recorded from the caret before pasting and the length the paste adds,
+				// since Mono leaves the caret inside the pasted text. Example: with the caret at
+				// 5, a five-character paste ends at 10, so 5 to 10 is selected to read the pasted
+				// text and the caret is put back at 10.
 				int currentIncipt = _txtNoteDescription.SelectionStart;
+				int intLengthBefore = _txtNoteDescription.TextLength - _txtNoteDescription.SelectionLength;
 				this._txtNoteDescription.Paste(rtfFormat); 
-				int currentEnd = _txtNoteDescription.SelectionStart;
+				int currentEnd = currentIncipt + _txtNoteDescription.TextLength - intLengthBefore;
 				thisNotesUndoData.boolTextUndo = true;
 				thisNotesUndoData.ActionTypeText = ActionType.PASTE_TXT;
 				thisNotesUndoData.intCursorlocation = currentIncipt;
@@ -1966,8 +1972,9 @@ namespace LormeRio
 	
 		/// <summary>
 		/// Removes the selected tab when at least two remain and the user confirms. currentAction
-		/// is set to Remove first, so the tab change that follows RemoveAt loads the new selection
-		/// without writing the deleted note's text into whichever tab shifted into its index.
+		/// is Remove while the tab change handler loads the new selection, so the deleted note's
+		/// text is not written into whichever tab shifted into its index. The handler is called
+		/// here, since no tab change is raised when the index stays the same.
 		/// </summary>
 		public void RemoveNote()
 		{
@@ -1979,6 +1986,8 @@ namespace LormeRio
 			{
 				currentAction = "Remove";
 				this._tbfolioCtrl.TabPages.RemoveAt(idx);
+				this._tbfolioCtrl_SelectedIndexChanged_1(this._tbfolioCtrl, EventArgs.Empty);
+				currentAction = "";
 				this.ReNumberNotes();
 			}
 		}
@@ -2090,7 +2099,7 @@ namespace LormeRio
 					FindQualifier = RichTextBoxFinds.MatchCase;
 			
 			bool boolEndOfText = true;
-			this._txtNoteDescription.SelectionStart = 0;
+			this._txtNoteDescription.Select(0,0);
 			while(boolEndOfText)
 			{
 				if(this._txtNoteDescription.SelectedText != "")
@@ -2439,10 +2448,10 @@ namespace LormeRio
 							else  //Output each individual note to a file...
 							{
 								// Writes each note to its own .8xv beside the chosen file, named
-								// by the same trimming rule as GenerateString. strSName keeps the
-								// number appended on each pass, and the next pass trims it back.
-								// Example: base Chemistry gives Chemist0.8xv, Chemist1.8xv and,
-								// for the eleventh note, Chemis10.8xv.
+								// by the same trimming rule as GenerateString: the base strSName is
+								// trimmed and the note's number appended. Example: base Chemistry
+								// gives Chemist0.8xv, Chemist1.8xv and, for the eleventh note,
+								// Chemis10.8xv; base Bio gives Bio0.8xv, Bio1.8xv.
 								string s3 = strFileName.Substring(0,strFileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
 								string strSName = System.IO.Path.GetFileName(strFileName);
 								strSName = strSName.Substring(0,strSName.LastIndexOf("."));
@@ -2464,7 +2473,7 @@ namespace LormeRio
 									}
 
 									string tmpOutFile83v = s3+strSName+i+".8xv";
-									strSName += i.ToString();
+									string strNoteVarName = strSName + i.ToString();
 									string strTempFileName = System.IO.Path.GetTempFileName();
 									strTempFileName = strTempFileName.ToLower();
 									strTempFileName = strTempFileName.Replace(".tmp",".txt");
@@ -2481,7 +2490,7 @@ namespace LormeRio
 										TIDEVICETYPE.A_TIDEVICETYPE_TI89,						//no TIDeviceType
 										CONVERTDATATYPE.CONVERTDATATYPE_UNICODE,
 										ref tmpOutFile83v,				//full output file name with extension/destination file path
-										ref strSName,							//output varname gets stripped of any (Note X..). Leave as is to save source file name
+										ref strNoteVarName,							//output varname gets stripped of any (Note X..). Leave as is to save source file name
 										ref objOutput,							//don't need this
 										ref tiDevType,							//TI-83Plus/TI-92Plus/TI-89 Family									
 										ref uniType,							//Output is not used unless first parameter is an arry of byte
@@ -3796,8 +3805,11 @@ namespace LormeRio
 			string strPageText = null;
 
 			//Area of the page the text is drawn into, and the area used to measure how much fits.
-			RectangleF pageArea = new RectangleF(e.MarginBounds.Left, e.MarginBounds.Top, e.MarginBounds.Width, e.MarginBounds.Height);
-			SizeF measureArea = new SizeF(e.MarginBounds.Width, e.MarginBounds.Height - printFont.GetHeight(e.Graphics));
+			//The margins come in hundredths of an inch; the page is drawn in points, 72 to the inch,
+			//as Mono's printer pages draw whatever unit they are given.
+			e.Graphics.PageUnit = GraphicsUnit.Point;
+			RectangleF pageArea = new RectangleF(e.MarginBounds.Left * 0.72f, e.MarginBounds.Top * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
+			SizeF measureArea = new SizeF(pageArea.Width, pageArea.Height - printFont.GetHeight(e.Graphics));
 			// These starting values are replaced by MeasureString's out values.
 			int intLinesFilled = (int)(e.MarginBounds.Height / printFont.GetHeight(e.Graphics));
 			int intCharsFitted = (int)(e.MarginBounds.Width / printFont.SizeInPoints);
@@ -3856,7 +3868,11 @@ namespace LormeRio
 			}
 			myReader = new StringReader(strPrintText);
 
+			// The preview leaves its own print controller on the document, which would keep
+			// Print from reaching the printer; the one before is put back.
+			System.Drawing.Printing.PrintController printController = this._printDocument.PrintController;
 			_prntPreviewCtrl.ShowDialog();
+			this._printDocument.PrintController = printController;
 		}
 		
 		private void menuItem12_Click_1(object sender, System.EventArgs e)
@@ -3890,8 +3906,9 @@ namespace LormeRio
 				else
 					_cntxtMnuEdit.MenuItems[0].Enabled = true;
 
+				// An empty clipboard gives no data object at all.
 				IDataObject clipped = Clipboard.GetDataObject();
-				string strClipboardText = (string)clipped.GetData(DataFormats.Text, true);
+				string strClipboardText = clipped == null ? null : (string)clipped.GetData(DataFormats.Text, true);
 				if(strClipboardText == null)
 					_cntxtMnuEdit.MenuItems[4].Enabled = false;
 				else

@@ -25,6 +25,7 @@ namespace LormeRio
 		/// </summary>
 		public const string strRegistryPath = @"Software\CalteZa\TI NoteFolio Creator";
 		private const int MAX_MRU = 6;
+		private const int WM_CLOSE = 0x0010;
 
 		/// <summary>
 		/// Set by a folio when the active document, its notes or its modified state may have
@@ -361,6 +362,7 @@ namespace LormeRio
 				this._mnuFindNext,
 				this._mnuReplace});
 			this._mnuEdit.Text = "&Edit";
+			this._mnuEdit.Popup += new System.EventHandler(this._mnuEdit_Popup);
 			// 
 			// _mnuUndo
 			// 
@@ -654,7 +656,6 @@ namespace LormeRio
 			this.Name = "_frmMainWindow";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "TI NoteFolio Creator";
-			this.Closing += new System.ComponentModel.CancelEventHandler(this._frmMainWindow_Closing);
 			this.Shown += new System.EventHandler(this._frmMainWindow_Shown);
 
 		}
@@ -830,7 +831,7 @@ namespace LormeRio
 
 		/// <summary>
 		/// Closes every document, stopping at the first whose close the user cancels. Returns
-		/// false when one was cancelled.
+		/// false when one was cancelled or is left open.
 		/// </summary>
 		public bool CloseAll()
 		{
@@ -841,7 +842,7 @@ namespace LormeRio
 				if (boolCancelAll)
 					return false;
 			}
-			return true;
+			return this.MdiChildren.Length == 0;
 		}
 
 		/// <summary>
@@ -908,12 +909,14 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Closing the window closes the documents first; a cancelled one keeps the program open.
+		/// Closing the window (Exit, the close box) closes the documents first, one by one, each
+		/// asked about once; one left open keeps the program open.
 		/// </summary>
-		private void _frmMainWindow_Closing(object sender, CancelEventArgs e)
+		protected override void WndProc(ref Message m)
 		{
-			if (!CloseAll())
-				e.Cancel = true;
+			if (m.Msg == WM_CLOSE && !CloseAll())
+				return;
+			base.WndProc(ref m);
 		}
 
 		private void _mnuNew_Click(object sender, System.EventArgs e)
@@ -991,6 +994,14 @@ namespace LormeRio
 		private void _mnuCopy_Click(object sender, System.EventArgs e)
 		{
 			ActiveFolio.CopyText();
+		}
+
+		/// <summary>
+		/// Paste is offered only while the clipboard holds text.
+		/// </summary>
+		private void _mnuEdit_Popup(object sender, System.EventArgs e)
+		{
+			_mnuPaste.Enabled = ActiveFolio != null && Clipboard.ContainsText();
 		}
 
 		private void _mnuPaste_Click(object sender, System.EventArgs e)

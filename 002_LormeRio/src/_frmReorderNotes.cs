@@ -255,15 +255,16 @@ namespace LormeRio
 			TabPage _tempTab, _tempTab2;
 			int intNewIndex = 0;
 			// Wraps around: with three notes and the first selected, intNewIndex is 2, so the
-			// first and last pages swap.
+			// first and last pages swap. The pages swap places in the tab strip's order, which
+			// keeps each page, its text and its undo record.
 			if (this._lstBoxSelect.SelectedIndex == 0)
 				intNewIndex = this._lstBoxSelect.Items.Count - 1;
 			else
 				intNewIndex = this._lstBoxSelect.SelectedIndex - 1;
 			_tempTab2 = this.folioctrlResult.TabPages[intNewIndex];
 			_tempTab = this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex];
-			this.folioctrlResult.TabPages[intNewIndex] = _tempTab;
-			this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex] = _tempTab2;
+			this.folioctrlResult.Controls.SetChildIndex(_tempTab, intNewIndex);
+			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
 			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
 			// The selection is restored to the same position, not the moved note, so after a swap
@@ -285,8 +286,8 @@ namespace LormeRio
 				intNewIndex = this._lstBoxSelect.SelectedIndex + 1;
 			_tempTab2 = this.folioctrlResult.TabPages[intNewIndex];
 			_tempTab = this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex];
-			this.folioctrlResult.TabPages[intNewIndex] = _tempTab;
-			this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex] = _tempTab2;
+			this.folioctrlResult.Controls.SetChildIndex(_tempTab, intNewIndex);
+			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
 			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
 			this._lstBoxSelect.SelectedIndex = intSelIndex;

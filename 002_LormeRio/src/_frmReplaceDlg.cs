@@ -244,7 +244,7 @@ namespace LormeRio
 			boolMatchCase = this._cbxMatchCase.Checked;
 			boolWholeWord = _cbxMatchWholeWord.Checked;
 			strText = _txtFindString.Text;			
-			if(strText == null) return;
+			if(strText == null || strText == "") return;
 			
 			Form thisForm;
 			// Tag must hold a _frmFolio or be null. A null Tag makes the click do nothing; any
@@ -275,7 +275,7 @@ namespace LormeRio
 			thisForm = (Form)(this.Tag);
 			strRepText = _txtReplace.Text;
 			strText = _txtFindString.Text;			
-			if(strText == null || strRepText == null) return;
+			if(strText == null || strText == "" || strRepText == null) return;
 			if(thisForm != null )
 			{
 				_frmFolio theFolio;
@@ -285,8 +285,8 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Forwards both strings and the stored flags to ReplaceAllText; a null Tag makes the click
-		/// a no-op.
+		/// Forwards both strings and the stored flags to ReplaceAllText; an empty find text or a
+		/// null Tag makes the click a no-op.
 		/// </summary>
 		private void _btnReplaceAll_Click(object sender, System.EventArgs e)
 		{		
@@ -294,7 +294,7 @@ namespace LormeRio
 			thisForm = (Form)(this.Tag);
 			strRepText = _txtReplace.Text;
 			strText = _txtFindString.Text;			
-
+			if(strText == null || strText == "" || strRepText == null) return;
 			if(thisForm != null )
 			{
 				_frmFolio theFolio;
