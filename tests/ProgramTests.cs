@@ -221,11 +221,10 @@ namespace LormeRio.Tests
 
 			editor.Text = "Cat cat CAT cat concat";
 			folio.FindTextFunc("cat", true, true);
-			folio.ReplaceAllText("cat", "dog", true, true);
-			Assert.Equal("Cat dog CAT dog concat", editor.Text);
-
 			using (new Dialogs(form =>
 			{
+				Ui.Find<TextBox>(form, "_txtReplace").Text = "dog";
+				Ui.Find<Button>(form, "_btnReplaceAll").PerformClick();
 				Ui.Find<TextBox>(form, "_txtFindString").Text = "";
 				Ui.Find<Button>(form, "_btnReplaceAll").PerformClick();
 				Ui.Find<Button>(form, "_btnReplace").PerformClick();

@@ -36,7 +36,7 @@ namespace LormeRio.Tests
 		}
 
 		[Fact]
-		public void PrintPrintsEveryLineOfTheNotesJoinedByTheNoteBreakLineAfterAPreview()
+		public void PreviewAndPrintTakeTurnsAndPrintEveryLineOfTheNotesJoinedByTheNoteBreakLine()
 		{
 			string[] lines = new string[120];
 			for (int i = 0; i < lines.Length; i++)
@@ -45,14 +45,12 @@ namespace LormeRio.Tests
 			Ui.Editor(folio).Text = string.Join("\n", lines);
 			folio.AddNote();
 			Ui.Editor(folio).Text = "second";
-			using (new Dialogs(form => { Application.DoEvents(); form.Close(); }))
-				folio.PrintPreview();
 
 			PrintDocument document = Ui.Field<PrintDocument>(folio, "_printDocument");
 			foreach (bool boolLandscape in new[] { false, true })
 			{
 				document.DefaultPageSettings.Landscape = boolLandscape;
-				string strFile = Print(folio);
+				string strFile = PreviewAndPrint(folio);
 				string[] printed = Shell("pdftotext '" + strFile + "' -").Split(new[] { '\n', '\f' }, StringSplitOptions.RemoveEmptyEntries);
 				Assert.Equal(lines.Concat(new[] { "==========(Note Break)==========>>", "second" }), printed.Select(line => line.Trim()));
 				Assert.Contains(" xMin=\"72.", Shell("pdftotext -bbox '" + strFile + "' -"));
@@ -60,15 +58,17 @@ namespace LormeRio.Tests
 		}
 
 		/// <summary>
-		/// Prints the folio and returns the PDF file that the PDF queue writes into the printing
-		/// user's ~/PDF.
+		/// Shows the folio's preview, then prints it with the print dialog's OK, and returns the
+		/// one PDF file that the PDF queue writes into the printing user's ~/PDF for both.
 		/// </summary>
-		static string Print(_frmFolio folio)
+		static string PreviewAndPrint(_frmFolio folio)
 		{
 			string strFolder = Path.Combine(Shell("getent passwd $(id -u) | cut -d: -f6").Trim(), "PDF");
 			Directory.CreateDirectory(strFolder);
 			string[] before = Directory.GetFiles(strFolder);
-			using (new Dialogs(Dialogs.Press(DialogResult.OK)))
+			using (new Dialogs(form => { Application.DoEvents(); form.Close(); }))
+				folio.PrintPreview();
+			using (new Dialogs(form => ((Button)form.AcceptButton).PerformClick()))
 				folio.PrintDocument();
 			for (int i = 0; i < 600 && (Directory.GetFiles(strFolder).Length == before.Length || Shell("lpstat -o").Length > 0); i++)
 				Thread.Sleep(100);

@@ -3782,11 +3782,15 @@ namespace LormeRio
 			_prntDlg.AllowPrintToFile = false;
 			_prntDlg.AllowSelection   = false;
 			_prntDlg.AllowSomePages   = false;
+			// The print dialog's OK leaves a print controller of its own on the document, which
+			// would send a later preview to the printer; the one before is put back.
+			System.Drawing.Printing.PrintController printController = this._printDocument.PrintController;
 			if (_prntDlg.ShowDialog() == DialogResult.OK)
 			{
 				_printDocument.PrinterSettings = _prntDlg.PrinterSettings;
 				_printDocument.Print();
 			}
+			this._printDocument.PrintController = printController;
 		}
 
 		/// <summary>

@@ -266,13 +266,15 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Replaces through ReplaceText; the whole-word and case flags passed are the values stored
-		/// in the boolWholeWord and boolMatchCase properties.
+		/// Replaces through ReplaceText; the whole-word and case flags passed are the check boxes'
+		/// states, stored in the boolWholeWord and boolMatchCase properties as Find Next does.
 		/// </summary>
 		private void _btnReplace_Click(object sender, System.EventArgs e)
 		{
 			Form thisForm;
 			thisForm = (Form)(this.Tag);
+			boolMatchCase = this._cbxMatchCase.Checked;
+			boolWholeWord = _cbxMatchWholeWord.Checked;
 			strRepText = _txtReplace.Text;
 			strText = _txtFindString.Text;			
 			if(strText == null || strText == "" || strRepText == null) return;
@@ -285,13 +287,15 @@ namespace LormeRio
 		}
 
 		/// <summary>
-		/// Forwards both strings and the stored flags to ReplaceAllText; an empty find text or a
-		/// null Tag makes the click a no-op.
+		/// Forwards both strings and the check boxes' flags to ReplaceAllText; an empty find text
+		/// or a null Tag makes the click a no-op.
 		/// </summary>
 		private void _btnReplaceAll_Click(object sender, System.EventArgs e)
 		{		
 			Form thisForm;
 			thisForm = (Form)(this.Tag);
+			boolMatchCase = this._cbxMatchCase.Checked;
+			boolWholeWord = _cbxMatchWholeWord.Checked;
 			strRepText = _txtReplace.Text;
 			strText = _txtFindString.Text;			
 			if(strText == null || strText == "" || strRepText == null) return;
