@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using NordeRio;
