@@ -86,6 +86,11 @@ namespace LormeRio.Tests
 				folio.SendToDevice();
 			Assert.Equal("first", Variable("Archive", "CHEMIST0.8xv"));
 			Assert.Equal("second", Variable("Archive", "CHEMIST1.8xv"));
+
+			Model("TI-84");
+			using (new Dialogs(Name("Bio")))
+				folio.SendToDevice();
+			Assert.Equal("first\n-------\nsecond", Variable("Archive", "BIO.8xv"));
 		}
 
 		[Fact]
@@ -200,6 +205,7 @@ namespace LormeRio.Tests
 			Assert.True(NoteFolioUtils.VerifySupportedCalc("TI-84PSE"));
 			Assert.Throws<Exception>(() => NoteFolioUtils.VerifySupportedCalc("TI-84 Plus"));
 			Assert.False(NoteFolioUtils.IsCalc68K("TI-84P"));
+			Assert.False(NoteFolioUtils.IsCalc68K("TI84PlusSE"));
 			Assert.True(NoteFolioUtils.IsCalc68K("V200"));
 			Assert.Equal("TINotes.9xk", NoteFolioUtils.AppNameFromDevice("V-200"));
 		}

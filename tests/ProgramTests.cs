@@ -297,6 +297,11 @@ namespace LormeRio.Tests
 				folio.MergeNotes();
 			Assert.Equal(2, folio.NoteCount());
 			Assert.Equal("alpha beta", Ui.Editor(folio).Text);
+
+			// A tab strip with no notes opens each notes dialog with nothing selected.
+			foreach (Form dialog in new Form[] { new _frmReorderNotes(new NoteFolioTabCtrl()), new _frmSelectNotes(new NoteFolioTabCtrl()), new _frmMergeReorderNotes(new NoteFolioTabCtrl()) })
+				using (new Dialogs())
+					dialog.ShowDialog();
 		}
 
 		[Fact]

@@ -50,7 +50,9 @@ namespace LormeRio.Tests
 			foreach (bool boolLandscape in new[] { false, true })
 			{
 				document.DefaultPageSettings.Landscape = boolLandscape;
-				string strFile = PreviewAndPrint(folio);
+				// Landscape prints the document again after the preview, as the preview's own
+				// Print does on Windows.
+				string strFile = PreviewAndPrint(folio, boolLandscape ? (Action)document.Print : folio.PrintDocument);
 				string[] printed = Shell("pdftotext '" + strFile + "' -").Split(new[] { '\n', '\f' }, StringSplitOptions.RemoveEmptyEntries);
 				Assert.Equal(lines.Concat(new[] { "==========(Note Break)==========>>", "second" }), printed.Select(line => line.Trim()));
 				Assert.Contains(" xMin=\"72.", Shell("pdftotext -bbox '" + strFile + "' -"));
@@ -58,10 +60,10 @@ namespace LormeRio.Tests
 		}
 
 		/// <summary>
-		/// Shows the folio's preview, then prints it with the print dialog's OK, and returns the
-		/// one PDF file that the PDF queue writes into the printing user's ~/PDF for both.
+		/// Shows the folio's preview, then prints it, answering a print dialog with OK, and returns
+		/// the one PDF file that the PDF queue writes into the printing user's ~/PDF for both.
 		/// </summary>
-		static string PreviewAndPrint(_frmFolio folio)
+		static string PreviewAndPrint(_frmFolio folio, Action print)
 		{
 			string strFolder = Path.Combine(Shell("getent passwd $(id -u) | cut -d: -f6").Trim(), "PDF");
 			Directory.CreateDirectory(strFolder);
@@ -69,7 +71,7 @@ namespace LormeRio.Tests
 			using (new Dialogs(form => { Application.DoEvents(); form.Close(); }))
 				folio.PrintPreview();
 			using (new Dialogs(form => ((Button)form.AcceptButton).PerformClick()))
-				folio.PrintDocument();
+				print();
 			for (int i = 0; i < 600 && (Directory.GetFiles(strFolder).Length == before.Length || Shell("lpstat -o").Length > 0); i++)
 				Thread.Sleep(100);
 			return Directory.GetFiles(strFolder).Except(before).Single();

@@ -639,8 +639,8 @@ namespace LormeRio
 				//first try to get the device
 				try
 				{
-					// Exceptions from GetDefaultDevice leave iErrorCode at 0. FindDevice below
-					// then does not run, and a null link leads to the early exit further down.
+					// An exception from GetDefaultDevice leaves no link, so FindDevice below
+					// lets the user choose the device.
 					iErrorCode = iSpy2.GetDefaultDevice(ref theLink);
 				}
 				catch
@@ -649,7 +649,7 @@ namespace LormeRio
 				}
 				//if we don't have the device from the default - get a new one
 
-				if ((iErrorCode != 0 ) && (theLink == null))
+				if (theLink == null)
 				{
 					// A COMException from FindDevice is handled by the catch below: it shows the
 					// message, releases both COM objects and frees the mutex.
@@ -683,15 +683,15 @@ namespace LormeRio
 			//get a stream in preparation for our file transfer
 			ISeqStream streamDest = null;
 
-			// The stream is fetched before the transfers and closed on both the success path and
-			// the failure path.
-			theLink.GetStream(ref streamDest);
-
 			TITRANSFERLib.ITIDataTransfer  iTITransfer;
 
 
 			try
 			{
+				// The stream is fetched before the transfers, inside the try so that a failure,
+				// such as a calculator unplugged after detection, frees the device as well; it
+				// is closed on both the success path and the failure path.
+				theLink.GetStream(ref streamDest);
 				iTITransfer = new TITRANSFERLib.TIDataTransfer();
 				TITRANSFERLib.IVar[]  iTIVar = new TITRANSFERLib.IVar[vars.Length];
 
@@ -719,7 +719,8 @@ namespace LormeRio
 			{
 				// this was occuring on read-only variables....  Return error so that the application 
 				// can alert the user
-				streamDest.Close();
+				if (streamDest != null)
+					streamDest.Close();
 				if (iSpy2 != null) 
 					Marshal.ReleaseComObject (iSpy2);
 				if (theLink != null) 
@@ -978,10 +979,11 @@ namespace LormeRio
 			if (strCalcName == "TI83Plus"
 				|| strCalcName == "TI83PlusSE"
 				|| strCalcName == "TI84Plus" 
-				|| strCalcName == "TI84PSE" 
+				|| strCalcName == "TI84PlusSE" 
 				|| strCalcName == "TI-83P" 
 				|| strCalcName == "TI83Plus" 
 				|| strCalcName == "TI-83PSE" 
+				|| strCalcName == "TI-84"
 				|| strCalcName == "TI-84P"
 				|| strCalcName == "TI-84PSE")
 			{

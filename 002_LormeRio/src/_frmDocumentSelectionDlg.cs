@@ -344,6 +344,7 @@ namespace LormeRio
 					_lstBoxRecentDocs.Items.Add(strFile);
 
 				}
+				rkey.Close();
 			}
 
 		}

@@ -57,7 +57,7 @@ namespace LormeRio
 		private bool boolCancelEvent;
 		/// <summary>
 		/// Text still waiting to be printed. PrintDocument and PrintPreview fill it, and each
-		/// PrintPage call cuts off the part it drew, so it has to be rebuilt before every print
+		/// PrintPage call cuts off the part it drew, so BeginPrint restores it before every print
 		/// run.
 		/// </summary>
 		string strPrintText = "";
@@ -1787,9 +1787,8 @@ namespace LormeRio
 					}
 					else
 					{
-						// string.Replace changes every occurrence of the old name in the full
-						// path, not only in the file name.
-						strUpdatedFileName = strFileName.Replace(strRawfileName,strTempVarName);
+						// Only the file name takes the corrected name; the folder stays.
+						strUpdatedFileName = Path.Combine(Path.GetDirectoryName(strFileName), strTempVarName + Path.GetExtension(strFileName));
 						if(File.Exists(strUpdatedFileName))
 						{
 							if(MessageBox.Show(this,strUpdatedFileName+" "+NoteFolioUtils.LoadString("MESS_FILE_EXISTS")+"\n"+NoteFolioUtils.LoadString("MESS_WANT_REPLACE"),"TI NoteFolio Creator",MessageBoxButtons.YesNo) == DialogResult.No)
@@ -3232,6 +3231,7 @@ namespace LormeRio
 			Microsoft.Win32.RegistryKey who = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Wintertree\\SSCE\\", true);
 			if (who != null) {
 				who.SetValue(classname, "RichEdit20A");
+				who.Close();
 			}
 
 			string cmdLine = System.Windows.Forms.Application.StartupPath+@"\Spellcheckhelp.hlp";
@@ -4027,7 +4027,7 @@ namespace LormeRio
 						MessageBoxButtons.OKCancel) == DialogResult.Cancel)
 						e.Cancel = true;
 					else
-						_sfd.FileName = _sfd.FileName.Replace(strRawfileName, strTempVarName);
+						_sfd.FileName = Path.Combine(Path.GetDirectoryName(_sfd.FileName), strTempVarName + Path.GetExtension(_sfd.FileName));
 				}
 				//Check to see if the note will stay under the limits.
 				long _devsize = 0;
@@ -4142,8 +4142,14 @@ namespace LormeRio
 			((_frmMainWindow)this.MdiParent).boolStateChanged = true;
 		}
 
+		/// <summary>
+		/// Each print run, the preview's and a print from the preview after it, starts again from
+		/// the whole text that myReader holds.
+		/// </summary>
 		private void _printDocument_BeginPrint(object sender, System.Drawing.Printing.PrintEventArgs e)
 		{
+			strPrintText = myReader.ReadToEnd();
+			myReader = new StringReader(strPrintText);
 		}
 
 		private void _txtNoteDescription_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)

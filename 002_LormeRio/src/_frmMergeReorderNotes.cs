@@ -86,6 +86,7 @@ namespace LormeRio
 				// one line.
 				_txtTempText.Rtf = NoteFolioUtils.ConvertUnicodeToRTF(thisTab.TabPages[i].Tag.ToString());
 				string strTemp = _txtTempText.Text;  //display the convereted utf8 code to plain text for my eyes
+				_txtTempText.Dispose();
 				strTemp = strTemp.Replace("\n", " ");
 				if (STRING_MAX<strTemp.Length)
 					strPreview = "...";
@@ -216,10 +217,10 @@ namespace LormeRio
 		private void _frmSelectNotes_Load(object sender, System.EventArgs e)
 		{
 			// The tab control's SelectedIndex is -1 when no tab is selected, so it is clamped into
-			// the list's range before being used to preselect an item.
+			// the list's range, -1 for an empty list, before being used to preselect an item.
 			if (intSelectedIndex<0)
 				intSelectedIndex = 0;
-			else if (intSelectedIndex>_lstBoxSelect.Items.Count-1)
+			if (intSelectedIndex>_lstBoxSelect.Items.Count-1)
 				intSelectedIndex = _lstBoxSelect.Items.Count-1;
 
 			_lstBoxSelect.SelectedIndex = intSelectedIndex;

@@ -253,10 +253,9 @@ namespace LormeRio
 		{
 			// Starts from the stored preference path, not from whatever is typed in the text box.
 			this._fbDlg.SelectedPath = this._strUserDataPath;
-			_fbDlg.ShowDialog(this);
-			// Copied back whatever the dialog returned; on Cancel SelectedPath keeps the start
-			// path, so any typed text is replaced by the stored folder.
-			this._txtApplicationData.Text = _fbDlg.SelectedPath;
+			// Only a folder chosen with OK is copied back; Cancel keeps the typed text.
+			if (_fbDlg.ShowDialog(this) == DialogResult.OK)
+				this._txtApplicationData.Text = _fbDlg.SelectedPath;
 		}
 
 		private void _frmOptionsDlg_Load(object sender, System.EventArgs e)

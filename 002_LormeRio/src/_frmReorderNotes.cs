@@ -181,6 +181,7 @@ namespace LormeRio
 				_txtTempText = new RichTextBox();
 				_txtTempText.Rtf = NoteFolioUtils.ConvertUnicodeToRTF(thisTab.TabPages[i].Tag.ToString());
 				string strText = _txtTempText.Text;
+				_txtTempText.Dispose();
 				strText = strText.Replace("\n", " " );
 				// Example: a 25-character note shows its first 20 characters followed by "..."; a
 				// 12-character note is shown whole with no ellipsis.
@@ -219,7 +220,7 @@ namespace LormeRio
 			// is -1 and clears the selection if the list is empty.
 			if (this.intSelectedIndex < 0)
 				this.intSelectedIndex = 0;
-			else if (this.intSelectedIndex > this._lstBoxSelect.Items.Count - 1)
+			if (this.intSelectedIndex > this._lstBoxSelect.Items.Count - 1)
 				this.intSelectedIndex = this._lstBoxSelect.Items.Count - 1;
 			this._lstBoxSelect.SelectedIndex = this.intSelectedIndex;
 			this._lstBoxSelect.Focus();
@@ -267,9 +268,8 @@ namespace LormeRio
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
 			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
-			// The selection is restored to the same position, not the moved note, so after a swap
-			// the highlighted entry is the neighbour that took its place.
-			this._lstBoxSelect.SelectedIndex = intSelIndex;
+			// The selection follows the moved note, so a second click moves it one place further.
+			this._lstBoxSelect.SelectedIndex = intNewIndex;
 			this._lstBoxSelect.Focus();
 		}
 
@@ -278,8 +278,8 @@ namespace LormeRio
 			TabPage _tempTab, _tempTab2;
 			int intNewIndex = 0;
 			// Wraps around: with three notes and the last (index 2) selected, intNewIndex is 0, so
-			// the last and first pages swap; as in Move Up, the selection then stays at the old
-			// position.
+			// the last and first pages swap; as in Move Up, the selection then follows the moved
+			// note.
 			if (this._lstBoxSelect.SelectedIndex == this._lstBoxSelect.Items.Count - 1)
 				intNewIndex = 0;
 			else
@@ -290,7 +290,7 @@ namespace LormeRio
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
 			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
-			this._lstBoxSelect.SelectedIndex = intSelIndex;
+			this._lstBoxSelect.SelectedIndex = intNewIndex;
 			this._lstBoxSelect.Focus();	
 		}
 

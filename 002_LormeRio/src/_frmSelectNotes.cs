@@ -62,6 +62,7 @@ namespace LormeRio
 				_txtTempText = new RichTextBox();
 				_txtTempText.Rtf = NoteFolioUtils.ConvertUnicodeToRTF(thisTab.TabPages[i].Tag.ToString());
 				string strTemp = _txtTempText.Text;
+				_txtTempText.Dispose();
 				strTemp = strTemp.Replace("\n", " ");
 				if(chrMax < strTemp.Length) strEtc = "...";
 				else strEtc = "";
@@ -191,10 +192,10 @@ namespace LormeRio
 		private void _frmSelectNotes_Load(object sender, System.EventArgs e)
 		{
 			// A SelectedIndex of -1, which TabControl reports when no tab is selected, becomes 0;
-			// an index past the last item becomes the last item.
+			// an index past the last item becomes the last item, -1 for an empty list.
 			if(intSelectedIndex < 0)	
 				intSelectedIndex = 0;
-			else if(intSelectedIndex > _lstBoxSelect.Items.Count - 1 )
+			if(intSelectedIndex > _lstBoxSelect.Items.Count - 1 )
 				intSelectedIndex = _lstBoxSelect.Items.Count - 1;
 
 			_lstBoxSelect.SelectedIndex = intSelectedIndex;
