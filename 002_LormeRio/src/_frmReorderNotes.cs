@@ -266,7 +266,6 @@ namespace LormeRio
 			_tempTab = this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex];
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab, intNewIndex);
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
-			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
 			// The selection follows the moved note, so a second click moves it one place further.
 			this._lstBoxSelect.SelectedIndex = intNewIndex;
@@ -288,7 +287,6 @@ namespace LormeRio
 			_tempTab = this.folioctrlResult.TabPages[this._lstBoxSelect.SelectedIndex];
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab, intNewIndex);
 			this.folioctrlResult.Controls.SetChildIndex(_tempTab2, this._lstBoxSelect.SelectedIndex);
-			int intSelIndex = this._lstBoxSelect.SelectedIndex;
 			RefreshListBox(this.folioctrlResult);
 			this._lstBoxSelect.SelectedIndex = intNewIndex;
 			this._lstBoxSelect.Focus();	
