@@ -17,7 +17,7 @@ namespace LormeRio
 
         public void AddNewTabPage(NoteFolioTabPage NewPage)
         {
-            this.TabPages.Add((System.Windows.Forms.TabPage)NewPage);
+            this.TabPages.Add(NewPage);
         }
     }
 

@@ -750,7 +750,7 @@ namespace LormeRio
 			if(longTextLength < 66560)
 			{
 				converter.ConvertText(TITEXTFORMAT.TIUNICODETEXT, 
-					(object)strOutTxt, 
+					strOutTxt, 
 					bitFormat,
 					ref oleOut
 					);
@@ -1748,7 +1748,7 @@ namespace LormeRio
 			}
 			catch(Exception e)
 			{
-				NoteFolioUtils.ShowErrorMessage(this, null, e.Message.ToString());
+				NoteFolioUtils.ShowErrorMessage(this, null, e.Message);
 			}
 		}
 
@@ -2633,7 +2633,7 @@ namespace LormeRio
 			}
 			catch(System.Exception exp)
 			{
-				NoteFolioUtils.ShowErrorMessage(this, null, exp.Message.ToString());
+				NoteFolioUtils.ShowErrorMessage(this, null, exp.Message);
 				return null;
 			}
 
@@ -3537,7 +3537,7 @@ namespace LormeRio
 			}
 			catch(System.Exception exp)
 			{
-				NoteFolioUtils.ShowErrorMessage(this, null, exp.Message.ToString());
+				NoteFolioUtils.ShowErrorMessage(this, null, exp.Message);
 			}
 		}
 

@@ -320,8 +320,8 @@ namespace LormeRio
 							pCtrl = new PreferClass();
 							// The cast requires the dialog to be shown with a _frmMainWindow as
 							// Owner; here any failure is reported as PREF_COMM_FAIL.
-							pCtrl.UserdataPath = _txtApplicationData.Text.ToString(); 
-							((_frmMainWindow)this.Owner).strDirPath = _txtApplicationData.Text.ToString();
+							pCtrl.UserdataPath = _txtApplicationData.Text; 
+							((_frmMainWindow)this.Owner).strDirPath = _txtApplicationData.Text;
 						}
 						catch {HandleError anError = new HandleError(NoteFolioInternalError.PREF_COMM_FAIL);}
 						
@@ -342,8 +342,8 @@ namespace LormeRio
 					// a different Owner type is not caught here.
 					PreferClass pCtrl;
 					pCtrl = new PreferClass();
-					pCtrl.UserdataPath = _txtApplicationData.Text.ToString(); 
-					((_frmMainWindow)this.Owner).strDirPath = _txtApplicationData.Text.ToString();
+					pCtrl.UserdataPath = _txtApplicationData.Text; 
+					((_frmMainWindow)this.Owner).strDirPath = _txtApplicationData.Text;
 				
 					this.Close(); 
 				}
